@@ -12,7 +12,7 @@ public class GameInterfaceImp: GameInterface {
     }
 	/// <summary>
 	/// The reward depends only on GameMgr.gt; num is not read. Outside the Garage scene only Nos,
-	/// Coin and DoubleReward are granted, and inside it DoubleReward grants nothing.
+	/// Coins and DoubleReward are granted, and inside it DoubleReward grants nothing.
 	/// </summary>
 	public override void AddCoins(int num){
 		const int nosNum=3;
@@ -27,7 +27,7 @@ public class GameInterfaceImp: GameInterface {
                 PanelBase<GameInfoView>.Instance.txtNos.text = "X" + PlayerManager.Instance.Nos;
                 return;
             }
-            if (GameMgr.gt == AdGetType.Coin)
+            if (GameMgr.gt == AdGetType.Coins)
             {
                 PlayerManager.Instance.AddCoins(Coins3000);
                 MessageWindow.Instance.ShowMessageTusi("Got " + Coins3000 + " Coins.");
@@ -48,7 +48,7 @@ public class GameInterfaceImp: GameInterface {
             }
             return;
         }
-        if (GameMgr.gt == AdGetType.Coin)
+        if (GameMgr.gt == AdGetType.Coins)
         {
             PlayerManager.Instance.AddCoins(Coins3000);
             MessageWindow.Instance.ShowMessageTusi("Got "+Coins3000+" Coins.");

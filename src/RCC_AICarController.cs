@@ -735,7 +735,7 @@ public class RCC_AICarController : MonoBehaviour
 
         // Mirror for driving the route backwards: the waypoint counts as passed once the value
         // reaches zero or above. Here every crossing of startRank adds a lap, and the timer stops
-        // once lap exceeds the map's lap count.
+        // once lap reaches the map's lap count.
         distance = Mathf.Cos(Vector3.Angle(carController.carHead.position - nextRankWayTrans.position, -nextRankWayTrans.forward) * Mathf.Deg2Rad) * Vector3.Distance(nextRankWayTrans.position, carController.carHead.position);//向量夹角
 
         if (distance >= 0)
@@ -750,6 +750,7 @@ public class RCC_AICarController : MonoBehaviour
                 lap++;
             }
             nextRankWaypoint--;
+            pointNum++;
             currentRankWaypoint--;
 
             if (nextRankWaypoint < 0)
@@ -771,7 +772,7 @@ public class RCC_AICarController : MonoBehaviour
             if (lapTemp != lap)
             {
                 lapTemp = lap;
-                if (lapTemp > MapManager.Instance.currentMap.lap)
+                if (lapTemp >= MapManager.Instance.currentMap.lap)
                 {
                     starttime = false;
                 }

@@ -281,8 +281,8 @@ public class Sign : MonoBehaviour
 
         btnSign.gameObject.SetActive(false);
 
-        // The panel closes itself after each claim.
-        gameObject.SetActive(false);
+        // The panel closes itself after each claim, as its close button does.
+        OnBtnCloseClick();
     }
 
 

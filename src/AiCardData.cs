@@ -1,0 +1,7 @@
+public class AiCardData
+{
+    public CarLevel cl;
+    public string carname;
+    public float maxspeed;
+    public float acc;
+}

@@ -1,0 +1,5 @@
+public class GameLc
+{
+    public static GameStateLc gameState;
+    public static string packageName;
+}

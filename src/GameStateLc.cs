@@ -1,0 +1,9 @@
+public enum GameStateLc
+{
+    MENU,
+    GAMEPLAY,
+    PAUSE,
+    GAMEOVER,
+    EXIT,
+    MORE
+}

@@ -1,0 +1,20 @@
+[System.Serializable]
+public class GoodsInfoConfigSheet
+{
+    public int id;
+    public int good_type;
+    public int page;
+    public int picid;
+    public string itemName;
+    public string money;
+    public int price;
+    public int coinsnum;
+    public int diamondnum;
+    public int nosnum;
+    public int[] carids;
+    public bool removeads;
+    public string des;
+    public string cost;
+    public string discount;
+    public bool rebuy;
+}

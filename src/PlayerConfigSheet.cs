@@ -1,0 +1,9 @@
+[System.Serializable]
+public class PlayerConfigSheet
+{
+    public int defaultcoins;
+    public int defaultdiamond;
+    public int defaultnos;
+    public int defaultcoinsByAds;
+    public int defaultnosByAds;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The PlayerConfigSheet rows, loaded from Resources/PlayerConfigSheetSerializableSet.
+/// </summary>
+public class PlayerConfigSheetSerializableSet : ScriptableObject
+{
+    public PlayerConfigSheet[] PlayerConfigs;
+}

@@ -1,0 +1,31 @@
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): full-screen ad.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class InterstitialAd
+    {
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdClosed;
+        bool loaded;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request) { loaded = !MobileAds.NoFill; }
+
+        public bool IsLoaded() { return loaded; }
+
+        // Opens on the next frame and is closed by the viewer on the one after.
+        public void Show()
+        {
+            if (!loaded)
+                return;
+            loaded = false;
+            AdEventRunner.Post(() =>
+            {
+                if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
+                AdEventRunner.Post(() => { if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty); });
+            });
+        }
+    }
+}

@@ -1,0 +1,118 @@
+// Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems): plain, only what the game's scripts call.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public abstract class UnityEventBase { }
+
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) => calls.Add(call);
+        public void RemoveListener(UnityAction call) => calls.RemoveAll(c => c == call);
+        public void RemoveAllListeners() => calls.Clear();
+
+        public void Invoke()
+        {
+            foreach (UnityAction c in calls.ToArray()) c();
+        }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) => calls.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => calls.RemoveAll(c => c == call);
+        public void RemoveAllListeners() => calls.Clear();
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> c in calls.ToArray()) c(arg0);
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position;
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+    }
+
+    public class UIBehaviour : MonoBehaviour { }
+
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current;
+        public bool IsPointerOverGameObject() => false;
+    }
+}
+
+namespace UnityEngine
+{
+    public class Canvas : Behaviour { }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public RectTransform rectTransform => transform as RectTransform;
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+        float fill = 1;
+        public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
+
+        public void SetNativeSize()
+        {
+            if (sprite) rectTransform.sizeDelta = sprite.rect.size;
+        }
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    public class ScrollRect : UIBehaviour { }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public float matchWidthOrHeight;
+    }
+}
