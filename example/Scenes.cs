@@ -59,8 +59,8 @@ public static class Scenes
                 b.imgBonus[i].transform.localPosition = Quaternion.Euler(0, 0, 45 * i) * new Vector3(0, 200, 0);
                 Child(b.imgBonus[i].gameObject, "Image").AddComponent<Image>();
             }
+            // The pointer's check sits at the wheel's centre, its up axis towards the top prize.
             b.check = Child(Child(b.UiGameObject, "pointer"), "check").AddComponent<Image>();
-            b.check.transform.localPosition = new Vector3(0, 300, 0);
             b.btnFreeChance = Child(b.UiGameObject, "btnFreeChance").AddComponent<Button>();
             b.btnFreeChance.gameObject.AddComponent<GiftAni>().enabled = false;
             b.ac = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0));
@@ -69,6 +69,17 @@ public static class Scenes
             Child(b.UiGameObject, "btnClose").AddComponent<Button>().onClick.AddListener(b.Hide);
         });
         MessageWindow messageWindow = Make<MessageWindow>(canvas, "MessageWindow", true);
+        // The prompt's, the reward page's and the toast's parts sit in their own pages.
+        foreach (Component part in new Component[] { messageWindow.txtMessageTanKuang, messageWindow.btnBuy, messageWindow.btnCanel })
+        {
+            part.transform.SetParent(messageWindow.tanchang.transform, false);
+        }
+        foreach (Component part in new Component[] { messageWindow.gift, messageWindow.giftnum, messageWindow.btnClose })
+        {
+            part.transform.SetParent(messageWindow.Props.transform, false);
+        }
+        messageWindow.txtMessageTuSi.transform.SetParent(messageWindow.tusi.transform, false);
+        messageWindow.Props.SetActive(false);
         Sign sign = Make<Sign>(canvas, "Sign", true, s =>
         {
             s.Geteds = Many<Image>(s.gameObject, "geted", 7, true);
@@ -88,12 +99,33 @@ public static class Scenes
             m.mapSprites = new Sprite[4];
             m.examMapSprites = new Sprite[4];
             m.coinAndDiamond = new Sprite[2];
+            Action<GameObject, string[]> under = (parent, names) =>
+            {
+                foreach (string name in names)
+                {
+                    FieldInfo field = typeof(MapView).GetField(name);
+                    field.SetValue(m, Child(parent, name).AddComponent(field.FieldType));
+                }
+            };
+            m.imgExam = Child(m.UIGameObject, "imgExam").AddComponent<Image>();
+            under(m.imgExam.gameObject, new[] { "txtExamName", "txtLevelName", "txtExemDes", "txtDes", "txtPrize", "imgPrize", "imgExamMap", "btnExam", "btnClose" });
+            m.imgLevelCotiner = Child(m.UIGameObject, "imgLevelCotiner").AddComponent<Image>();
+            under(m.imgLevelCotiner.gameObject, new[] { "levelContainer", "imgCurrentMap" });
+            m.imgExam.gameObject.SetActive(false);
+            m.imgLevelCotiner.gameObject.SetActive(false);
             GameObject row = Child(Prefabs, "selectMap");
+            row.AddComponent<BoxCollider>().size = new Vector3(600, 98, 1);
             MapSelelct select = row.AddComponent<MapSelelct>();
             select.stars = Many<Image>(row, "star", 3);
             Wire(select);
             select.txtBestTime.transform.SetParent(Child(row, "bestTime").transform);
+            // The row's button calls the row, as the prefab's persistent call would.
+            select.btnClick.onClick.AddListener(select.OnClick);
             m.selectMap = row;
+            // A still press on the level list reaches a row through a ray from the canvas camera.
+            TouchMap touch = m.imgLevelCotiner.gameObject.AddComponent<TouchMap>();
+            touch.MainCamera = Child(canvas, "Camera").AddComponent<Camera>();
+            touch.MainCamera.transform.localPosition = new Vector3(0, 0, -1000);
             m.Load = Child(m.gameObject, "Load");
             m.Load.SetActive(false);
             m.Load.AddComponent<MapLoader>();
@@ -113,15 +145,25 @@ public static class Scenes
             s.goodPrefab.txtdiscount.transform.SetParent(Child(good, "discount").transform);
         });
         Make<SetView>(canvas, "SetView", false);
-        Make<ShareView>(canvas, "ShareView", false);
-        Make<PopularizeView>(canvas, "PopularizeView", false);
+        Make<ShareView>(canvas, "ShareView", false, s =>
+        {
+            s.more = Child(s.UIGameObject, "more");
+            s.btnGame1 = Child(s.more, "btnGame1").AddComponent<Button>();
+            s.btnGame2 = Child(s.more, "btnGame2").AddComponent<Button>();
+        });
+        Make<PopularizeView>(canvas, "PopularizeView", false, p =>
+        {
+            p.icons = new Sprite[3];
+            p.xcs = new Sprite[3];
+            p.tgNane = new[] { "City Car Driving", "City Traffic Drift", "Moto Fever" };
+        });
         canvas.SetActive(true);
     }
 
     static void Race(string scene)
     {
-        // An odd scene number is driven the other way round the track.
-        bool backward = int.Parse(scene) % 2 == 1;
+        // An odd scene number is driven the other way round the track; the guide goes forward.
+        bool backward = scene != "Guide" && int.Parse(scene) % 2 == 1;
         GameObject misc = new GameObject("Misc");
         misc.SetActive(false);
         misc.AddComponent<TimeWJ>();
@@ -165,7 +207,9 @@ public static class Scenes
             Child(o.btnGetFreeCoins.gameObject, "txt").AddComponent<Text>();
             foreach (string name in new[] { "txtFirstPassPrize", "txtStarPrize", "txtRecondPrize", "txtAllRecond" })
             {
-                typeof(OverView).GetField(name).SetValue(o, Child(Child(o.UIGameObject, name + "Row"), name).AddComponent<Text>());
+                GameObject row = Child(o.UIGameObject, name + "Row");
+                row.AddComponent<RectTransform>();
+                typeof(OverView).GetField(name).SetValue(o, Child(row, name).AddComponent<Text>());
             }
             o.Rate = Child(Prefabs, "Rate");
             Add<RatePanel>(o.Rate);
@@ -175,8 +219,10 @@ public static class Scenes
             reward.btnDouble = Child(reward.content, "btnDouble").AddComponent<Button>();
             reward.btnClose = Child(reward.content, "btnClose").AddComponent<Button>();
             o.CarsInfoOver = Add<OverRankInfo>(Child(Prefabs, "CarsInfoOver"));
+            o.CarsInfoOver.gameObject.AddComponent<RectTransform>();
             o.CarsInfoOver.sp = new Sprite[Enum.GetValues(typeof(CarLevel)).Length];
             o.overLapInfo = Add<OverLapInfo>(Child(Prefabs, "overLapInfo"));
+            o.overLapInfo.gameObject.AddComponent<RectTransform>();
         });
 
         GameObject cameraRig = new GameObject("Camera");
