@@ -110,7 +110,7 @@ public static class Scenes
             m.imgExam = Child(m.UIGameObject, "imgExam").AddComponent<Image>();
             under(m.imgExam.gameObject, new[] { "txtExamName", "txtLevelName", "txtExemDes", "txtDes", "txtPrize", "imgPrize", "imgExamMap", "btnExam", "btnClose" });
             m.imgLevelCotiner = Child(m.UIGameObject, "imgLevelCotiner").AddComponent<Image>();
-            under(m.imgLevelCotiner.gameObject, new[] { "levelContainer", "imgCurrentMap" });
+            under(m.imgLevelCotiner.gameObject, new[] { "levelContainer", "txtEpisodeName", "imgCurrentMap" });
             m.imgExam.gameObject.SetActive(false);
             m.imgLevelCotiner.gameObject.SetActive(false);
             GameObject row = Child(Prefabs, "selectMap");

@@ -48,12 +48,18 @@ public class Episode
     }
 
     /// <summary>
-    /// Index of the furthest open level, the exam left out; 0 when none is open.
+    /// Index of MapManager's current map when it is one of this episode's levels; otherwise of
+    /// the furthest open level, the exam left out; 0 when none is open.
     /// </summary>
     public int currentMapIndexIn
     {
         get
         {
+            int index = maps.IndexOf(MapManager.Instance.currentMap);
+            if (index >= 0 && index < maps.Count - 1)
+            {
+                return index;
+            }
             for (int i = maps.Count - 2; i > 0; i--)
             {
                 if (!maps[i].Locked)

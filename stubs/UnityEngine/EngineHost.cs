@@ -468,6 +468,13 @@ namespace UnityEngine
             {
                 case Object o:
                     return map.TryGetValue(o, out object m) ? m : o;
+                case Events.UnityEvent e:
+                    // A prefab's persistent calls to its own parts are kept, pointed at the copy's parts.
+                    var ev = (Events.UnityEvent)Activator.CreateInstance(e.GetType());
+                    foreach (Events.UnityAction call in e.calls)
+                        if (call.Target is Object target && map.TryGetValue(target, out object part))
+                            ev.AddListener((Events.UnityAction)Delegate.CreateDelegate(typeof(Events.UnityAction), part, call.Method));
+                    return ev;
                 case Events.UnityEventBase e:
                     return Activator.CreateInstance(e.GetType());
                 case Array a when a.Rank == 1:
