@@ -60,10 +60,12 @@ public class GamePlay : MonoBehaviour
         gc.AiNos();
     }
 
+    /// <summary>
+    /// Ranks are worked out from the first frame, so the HUD has the grid's rank at the start.
+    /// </summary>
     void LateUpdate()
     {
-        if (GameMgr.Instance.gameControll.start)
-            GameMgr.Instance.gameControll.LateUpdate();
+        GameMgr.Instance.gameControll.LateUpdate();
     }
 
     /// <summary>

@@ -50,7 +50,7 @@ public class RCC_CarControllerV3 : MonoBehaviour
         if (gas == 0f && brake == 0f)
             speed = Mathf.MoveTowards(speed, 0f, 5f * dt);
         if (speed > maxspeed)
-            speed = Mathf.MoveTowards(speed, maxspeed, dec);
+            speed = maxspeed;
 
         // Turns up to 60 degrees a second, less when slow, the other way when reversing.
         float turn = steer * 60f * Mathf.Clamp(speed / 20f, -1f, 1f) * dt;
