@@ -387,7 +387,7 @@ public class OverView : PanelBase<OverView> {
             obj.transform.localScale = Vector3.one;
             PlayerManager.Instance.Frist_three_star = true;
         }
-        else if(starNum > 0 && GameMgr.Instance.gameControll.useNosNum > 5 && !PlayerManager.Instance.Frist_used_nos)
+        else if(starNum > 0 && System.Linq.Enumerable.Sum(overargs.lapdates, l => l.useNosNum) > 5 && !PlayerManager.Instance.Frist_used_nos)
         {
             GameObject obj = Instantiate(Rate, imgSettlement.transform);
             obj.transform.localPosition = Vector3.one;

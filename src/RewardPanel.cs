@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Offers the race's prize again for a video. It appears after waitTime; the video's reward
-/// (GameInterfaceImp) adds the prize and closes it.
+/// (GameInterfaceImp) adds the prize and closes it; the free button's offer then holds again.
 /// </summary>
 public class RewardPanel : MonoBehaviour
 {
@@ -12,9 +12,11 @@ public class RewardPanel : MonoBehaviour
     public GameObject content;
     public Button btnDouble;
     public Button btnClose;
+    AdGetType offer;
 
     void Awake()
     {
+        offer = GameMgr.gt;
         content.SetActive(false);
         btnDouble.onClick.AddListener(() => {
             SoundManager.Instance.PlayAudio("click");
@@ -31,5 +33,10 @@ public class RewardPanel : MonoBehaviour
     {
         yield return new WaitForSeconds(waitTime);
         content.SetActive(true);
+    }
+
+    void OnDestroy()
+    {
+        GameMgr.gt = offer;
     }
 }

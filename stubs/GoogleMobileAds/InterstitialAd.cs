@@ -8,17 +8,18 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
         bool loaded;
+        readonly int start = MobileAds.starts;
 
         public InterstitialAd(string adUnitId) { }
 
         public void LoadAd(AdRequest request) { loaded = !MobileAds.NoFill; }
 
-        public bool IsLoaded() { return loaded; }
+        public bool IsLoaded() { return loaded && start == MobileAds.starts; }
 
         // Opens on the next frame and is closed by the viewer on the one after.
         public void Show()
         {
-            if (!loaded)
+            if (!IsLoaded())
                 return;
             loaded = false;
             AdEventRunner.Post(() =>

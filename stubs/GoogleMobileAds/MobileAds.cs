@@ -10,10 +10,14 @@ namespace GoogleMobileAds.Api
         // Set by a test: requests get no fill (ads stay unloaded) / shown ads raise no events.
         public static bool NoFill, NoEvents;
 
+        // App starts so far: ads made before the last one belong to an earlier run.
+        internal static int starts;
+
         // An app start: the shared rewarded ad begins without handlers.
         public static void Initialize(string appId)
         {
             RewardBasedVideoAd.instance = null;
+            starts++;
         }
     }
 
