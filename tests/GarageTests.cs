@@ -11,8 +11,6 @@ public class GarageTests
     const string Wheel = "Canvas/Bonus/UiGameObject/";
     const string Share = "Canvas/ShareView/UIGameObject/";
 
-    static void NoException() => Assert.DoesNotContain("Exception:", TestRun.Output.ToString());
-
     /// <summary>Stores the sign-in count and last claim time as an earlier run would have left them.</summary>
     static void Signed(string data, int num, DateTime last)
     {
@@ -53,7 +51,7 @@ public class GarageTests
         Assert.InRange(shown, PlayerManager.Instance.Coins - 999, PlayerManager.Instance.Coins - 1);
         TestRun.Wait(0.6f);
         Assert.Equal(PlayerManager.Instance.Coins.ToString(), TestRun.Text(Cars + "txtCoins"));
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -115,7 +113,7 @@ public class GarageTests
         Assert.False(TestRun.Active(Menu));
         Assert.False(TestRun.Active(Cars));
         Assert.Equal(GameStateLc.MENU, GameLc.gameState);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -139,7 +137,7 @@ public class GarageTests
         Assert.False(TestRun.Active(Cars + "bottom"));
         TestRun.Tap(Wheel + "btnClose");
         Assert.True(TestRun.Active(Cars + "bottom"));
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -171,7 +169,7 @@ public class GarageTests
         TestRun.Tap("Canvas/Sign/btnSign");
         Assert.Equal(coins + 6000, PlayerManager.Instance.Coins);
         Assert.Equal(2, PlayerPrefs.GetInt("SIGNNUM"));
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -191,7 +189,7 @@ public class GarageTests
         TestRun.Start(data);
         OpenGarage();
         Assert.False(TestRun.Active(Cars + "btnShowSign"));
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -219,7 +217,7 @@ public class GarageTests
         Assert.Equal(PlayerManager.Instance.Nos.ToString(), TestRun.Text(Cars + "txtNos"));
         TestRun.Tap("Canvas/MessageWindow/Props/btnClose");
         Assert.False(TestRun.Active("Canvas/MessageWindow"));
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -247,7 +245,7 @@ public class GarageTests
         Assert.Equal("Got 1 Free Chance", TestRun.Text("Canvas/MessageWindow/tusi/txtMessageTuSi"));
         Assert.True(Bonus.Instance.isStart);
         Assert.Equal(5, PlayerManager.Instance.Tickets);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]

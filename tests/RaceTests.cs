@@ -17,8 +17,7 @@ public class RaceTests
     static GameControll Race(int map, string data = null)
     {
         TestRun.Start(data);
-        MapManager.Instance.currentMap = MapManager.Instance.mapList[map];
-        PanelBase<MapView>.Instance.Load.SetActive(true);
+        TestRun.Load(map);
         TestRun.Wait(4.5f);
         return GameMgr.Instance.gameControll;
     }
@@ -50,11 +49,6 @@ public class RaceTests
         }
         Laps(g.playerAICarControll, MapManager.Instance.currentMap.lap);
         TestRun.Wait(2);
-    }
-
-    static void NoException()
-    {
-        Assert.DoesNotContain("Exception:", TestRun.Output.ToString());
     }
 
     [Fact]
@@ -90,7 +84,7 @@ public class RaceTests
         }
         Assert.Equal("LAP2(Clone)", level.currentLAP.name);
         Assert.Equal(level.Go.transform, level.currentLAP.transform.parent);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -128,7 +122,7 @@ public class RaceTests
         TestRun.Wait(2);
         Assert.False(PanelBase<GameInfoView>.Instance.nixing.activeSelf);
         Assert.True(Vector3.Distance(GamePlay.Instance.rankWay.waypoints[you.currentRankWaypoint].position, car.transform.position) < 5);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -177,7 +171,7 @@ public class RaceTests
         TestRun.Wait(4);
         Assert.True(before > 120);
         Assert.InRange(ai.carController.CurrentSpeed, 55f, 75f);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -194,7 +188,7 @@ public class RaceTests
         Assert.Equal("1", TestRun.Text("Canvas/OverView/UIGameObject/txtRank"));
         Assert.False(TestRun.Active(Buttons));
         Assert.Contains("Lc++GameOver", TestRun.Output.ToString());
-        NoException();
+        TestRun.NoException();
 
         TestRun.Start(data);
         Assert.Equal(3, MapManager.Instance.mapList[0].StarNum);
@@ -232,7 +226,7 @@ public class RaceTests
         TestRun.Tap(Pause + "btnMenu");
         Assert.Equal("Garage", SceneManager.GetActiveScene().name);
         Assert.Equal(1, Time.timeScale);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -248,7 +242,7 @@ public class RaceTests
             Vector3 marker = c.GetComponent<MapMarker>().markerImage.rectTransform.localPosition;
             Assert.True(Vector3.Distance(new Vector3(offset.x, offset.z, 0), marker) < 0.5f);
         });
-        NoException();
+        TestRun.NoException();
     }
 
     [Theory]
@@ -275,7 +269,7 @@ public class RaceTests
         {
             Assert.Equal(stars == 0, MapManager.Instance.Episodes[1].EpisodeLocked);
         }
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -290,7 +284,7 @@ public class RaceTests
         Finish(g, 0);
         Assert.Equal(3, g.star);
         Assert.True(PlayerManager.Instance.GuideEd);
-        NoException();
+        TestRun.NoException();
     }
 
     [Theory]
@@ -319,7 +313,7 @@ public class RaceTests
         Assert.Equal(2, you.rank);
         Assert.Equal("2", TestRun.Text(Hud + "txtRank"));
         Assert.False(ai.starttime);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -335,7 +329,7 @@ public class RaceTests
         TestRun.Wait(1);
         Assert.Equal(3, PlayerManager.Instance.Nos);
         Assert.Equal("X3", TestRun.Text(Hud + "txtNos"));
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -360,6 +354,6 @@ public class RaceTests
         Assert.True(PanelBase<GameView>.Instance.colorAAni.activeSelf);
         TestRun.Tap(Buttons + "btnFull");
         Assert.True(g.useFull);
-        NoException();
+        TestRun.NoException();
     }
 }

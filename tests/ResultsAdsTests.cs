@@ -41,14 +41,8 @@ public class ResultsAdsTests
     /// <summary>Shows the map's Load, as its level row does, races, and waits for the results.</summary>
     static GameControll Race(int map, bool nos = true, float brake = 0)
     {
-        MapManager.Instance.currentMap = MapManager.Instance.mapList[map];
-        PanelBase<MapView>.Instance.Load.SetActive(true);
+        TestRun.Load(map);
         return Finish(nos, brake);
-    }
-
-    static void NoException()
-    {
-        Assert.DoesNotContain("Exception:", TestRun.Output.ToString());
     }
 
     [Fact]
@@ -87,7 +81,7 @@ public class ResultsAdsTests
         Assert.False(TestRun.Active(Over + "txtRecondPrizeRow"));
         Assert.Equal("2200", TestRun.Text(Over + "txtAllRecondRow/txtAllRecond"));
         Assert.Equal(5000 + 2200, PlayerManager.Instance.Coins);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -111,7 +105,7 @@ public class ResultsAdsTests
         Assert.True(TestRun.Active(Over + "imgSettlement/Reward(Clone)/content"));
         TestRun.Tap(Over + "imgSettlement/Reward(Clone)/content/btnClose");
         Assert.Null(EngineHost.Find(Over + "imgSettlement/Reward(Clone)"));
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -124,7 +118,7 @@ public class ResultsAdsTests
         Assert.True(g.lapdates.Sum(l => l.useNosNum) > 5);
         Assert.True(TestRun.Active(Over + "imgSettlement/Rate(Clone)"));
         Assert.True(PlayerManager.Instance.Frist_used_nos);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -147,7 +141,7 @@ public class ResultsAdsTests
             Assert.Equal(nos + 3, PlayerManager.Instance.Nos);
             Assert.Equal("Got 3 Nos.", MessageWindow.Instance.txtMessageTuSi.text);
         }
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -167,7 +161,7 @@ public class ResultsAdsTests
         TestRun.Tap(Over + "btnGetFreeCoins");
         TestRun.Wait(0.5f);
         Assert.Equal(5000 + 2 * 2200 + (coins ? 3000 : 0), PlayerManager.Instance.Coins);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -184,7 +178,7 @@ public class ResultsAdsTests
         Assert.False(MapManager.Instance.Episodes[1].EpisodeLocked);
         Assert.True(TestRun.Active("Canvas/MapView/UIGameObject"));
         Assert.Equal("Desert", PanelBase<MapView>.Instance.txtEpisodeName.text);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -213,7 +207,7 @@ public class ResultsAdsTests
         Assert.Equal("<color=red>" + Help.FormatSeconds(slower.alltime - faster.alltime) + "</color>", TestRun.Text(Over + "txttime"));
         Assert.Equal(coins + 1500 + 1200, PlayerManager.Instance.Coins);
         Assert.Equal(faster.alltime, MapManager.Instance.mapList[1].BestTime);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -238,7 +232,7 @@ public class ResultsAdsTests
         Assert.True(TestRun.Active(Over + "btnContinue"));
         Assert.Equal(5000, PlayerManager.Instance.Coins);
         Assert.Equal(0, MapManager.Instance.mapList[0].BestTime);
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -252,7 +246,7 @@ public class ResultsAdsTests
         TestRun.Wait(1);
         Assert.True(MapManager.Instance.Episodes[1].EpisodeLocked);
         Assert.True(TestRun.Active("Canvas/MapView/UIGameObject"));
-        NoException();
+        TestRun.NoException();
     }
 
     [Fact]
@@ -325,6 +319,6 @@ public class ResultsAdsTests
         Assert.True(TestRun.Active(Over + "imgSettlement"));
         Assert.DoesNotContain("OnEventTrg", TestRun.Output.ToString());
         Assert.True(((AdmobAds)AdmobAdsI.admobAds).CheckInterstitialLoaded());
-        NoException();
+        TestRun.NoException();
     }
 }

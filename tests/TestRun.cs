@@ -49,6 +49,18 @@ public static class TestRun
         return go && go.activeInHierarchy;
     }
 
+    public static void NoException()
+    {
+        Assert.DoesNotContain("Exception:", Output.ToString());
+    }
+
+    /// <summary>Shows the map view's Load for map, as the map's level row does.</summary>
+    public static void Load(int map)
+    {
+        MapManager.Instance.currentMap = MapManager.Instance.mapList[map];
+        PanelBase<MapView>.Instance.Load.SetActive(true);
+    }
+
     public static string Text(string path)
     {
         return EngineHost.Find(path).GetComponent<UnityEngine.UI.Text>().text;
