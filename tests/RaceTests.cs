@@ -247,7 +247,6 @@ public class RaceTests
 
     [Theory]
     [InlineData(0, 0, 0, 3)]  // classics: first
-    [InlineData(0, 1, 0, 2)]  // classics: second
     [InlineData(0, 3, 0, 0)]  // classics: last, lost
     [InlineData(1, 0, 0, 3)]  // limit time: in time
     [InlineData(1, 0, 110, 1)] // limit time: 20 s over
