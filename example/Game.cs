@@ -33,17 +33,25 @@ public static class Game
                 EngineHost.RunFrame();
                 break;
             case "wait":
-                EngineHost.RunSeconds(parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
+                EngineHost.RunSeconds(parts.Length > 1 ? Value(parts[1]) : 1f);
+                break;
+            case "steer":
+                Input.axes["Horizontal"] = parts.Length > 1 ? Value(parts[1]) : 0f;
+                break;
+            case "tilt":
+                Input.acceleration = new Vector3(parts.Length > 1 ? Value(parts[1]) : 0f, 0f, 0f);
                 break;
             case "show":
-                foreach (string text in EngineHost.ActiveTexts())
+                foreach (string text in EngineHost.ActiveTextsAndButtons())
                 {
                     Console.WriteLine(text);
                 }
                 break;
             default:
-                Console.WriteLine("commands: tap PATH, wait SECONDS, show");
+                Console.WriteLine("commands: tap PATH, wait SECONDS, steer VALUE, tilt VALUE, show");
                 break;
         }
     }
+
+    static float Value(string text) => float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 }

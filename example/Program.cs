@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: does the engine's part. Standard input is the touch screen:
-/// "tap PATH" taps a button, "wait SECONDS" runs frames, "show" prints the active texts.
+/// "tap PATH" taps a button, "wait SECONDS" runs frames, "steer VALUE" and "tilt VALUE" steer,
+/// "show" prints the active texts and buttons.
 /// The first argument, when given, is the folder that keeps the saved data.
 /// </summary>
 public static class Program

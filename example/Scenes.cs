@@ -113,7 +113,9 @@ public static class Scenes
             under(m.imgLevelCotiner.gameObject, new[] { "levelContainer", "txtEpisodeName", "imgCurrentMap" });
             m.imgExam.gameObject.SetActive(false);
             m.imgLevelCotiner.gameObject.SetActive(false);
+            m.levelContainer.gameObject.AddComponent<VerticalLayoutGroup>();
             GameObject row = Child(Prefabs, "selectMap");
+            row.AddComponent<RectTransform>().sizeDelta = new Vector2(600, 98);
             row.AddComponent<BoxCollider>().size = new Vector3(600, 98, 1);
             MapSelelct select = row.AddComponent<MapSelelct>();
             select.stars = Many<Image>(row, "star", 3);

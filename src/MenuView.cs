@@ -91,6 +91,7 @@ public class MenuView : PanelBase<MenuView>
         {
         }
         ShowPanel();
+        StartCoroutine(TextAni());
     }
 
     /// <summary>

@@ -205,13 +205,14 @@ public class MapShopSetTests
     public void StillPressOnALevelRowStartsItsLevel()
     {
         OpenMap();
+        MapManager.Instance.mapList[1].Locked = false;
         TestRun.Tap(Map + "btnEpisode0");
         TestRun.Wait(1);
         TouchMap touch = EngineHost.Find(Map + "imgLevelCotiner").GetComponent<TouchMap>();
-        Vector3 row = touch.MainCamera.WorldToScreenPoint(View.mapList[0].transform.position);
+        Vector3 row = touch.MainCamera.WorldToScreenPoint(View.mapList[1].transform.position);
         Press(touch, row, row, 0.1f);
         TestRun.Wait(1);
-        Assert.Equal("0", SceneManager.GetActiveScene().name);
+        Assert.Equal("1", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

@@ -46,16 +46,20 @@ namespace UnityEngine
                 Engine.Frame();
         }
 
+        /// <summary>
+        /// Finds by a path from a scene root; the second and later sibling of one name read NAME#2, NAME#3, ...
+        /// </summary>
         public static GameObject Find(string path)
         {
-            string[] parts = path.Trim('/').Split('/', 2);
-            foreach (GameObject g in Engine.objects.Where(g => g.transform.parentT is null).ToArray())
+            GameObject found = null;
+            IEnumerable<GameObject> level = Roots();
+            foreach (string part in path.Trim('/').Split('/'))
             {
-                if (g.name != parts[0]) continue;
-                Transform t = parts.Length == 1 ? g.transform : g.transform.Find(parts[1]);
-                if (!(t is null)) return t.gameObject;
+                found = Named(level).FirstOrDefault(n => n.name == part).go;
+                if (found is null) return null;
+                level = found.transform.kids.Select(k => k.gameObject);
             }
-            return null;
+            return found;
         }
 
         public static bool Tap(string path)
@@ -67,21 +71,38 @@ namespace UnityEngine
             return true;
         }
 
-        public static IEnumerable<string> ActiveTexts()
+        /// <summary>
+        /// Every active text as "PATH: text" and every button that a tap answers as "PATH [tap]".
+        /// </summary>
+        public static IEnumerable<string> ActiveTextsAndButtons()
         {
             var list = new List<string>();
-            foreach (GameObject g in Engine.objects.Where(g => g.transform.parentT is null).ToArray())
-                Texts(g, g.name, list);
+            foreach (var (g, name) in Named(Roots()))
+                Walk(g, name, list);
             return list;
         }
 
-        static void Texts(GameObject g, string path, List<string> list)
+        static void Walk(GameObject g, string path, List<string> list)
         {
             if (!g.activeSelf) return;
             foreach (Text t in g.comps.OfType<Text>())
                 if (t.enabled) list.Add(path + ": " + t.text);
-            foreach (Transform k in g.transform.kids.ToArray())
-                Texts(k.gameObject, path + "/" + k.gameObject.name, list);
+            Button b = g.GetComponent<Button>();
+            if (!(b is null) && b.enabled && b.interactable) list.Add(path + " [tap]");
+            foreach (var (k, name) in Named(g.transform.kids.Select(k => k.gameObject)))
+                Walk(k, path + "/" + name, list);
+        }
+
+        static GameObject[] Roots() => Engine.objects.Where(g => g.transform.parentT is null).ToArray();
+
+        static IEnumerable<(GameObject go, string name)> Named(IEnumerable<GameObject> siblings)
+        {
+            var seen = new Dictionary<string, int>();
+            foreach (GameObject g in siblings.ToArray())
+            {
+                int n = seen[g.name] = seen.TryGetValue(g.name, out int before) ? before + 1 : 1;
+                yield return (g, n > 1 ? g.name + "#" + n : g.name);
+            }
         }
     }
 

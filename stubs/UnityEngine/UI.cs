@@ -111,6 +111,25 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour { }
 
+    /// <summary>
+    /// Places the active children one under another from the top, each by its height. It lays them
+    /// out every frame before the coroutines go on, leaving out children that are being destroyed.
+    /// </summary>
+    public class VerticalLayoutGroup : UIBehaviour
+    {
+        void Update()
+        {
+            float y = ((RectTransform)transform).sizeDelta.y / 2;
+            foreach (Transform k in transform.kids.ToArray())
+            {
+                if (!k.gameObject.activeSelf || Engine.doomed.Exists(d => d.obj == k.gameObject)) continue;
+                float height = k is RectTransform r ? r.sizeDelta.y : 0;
+                k.localPosition = new Vector3(0, y - height / 2, k.localPosition.z);
+                y -= height;
+            }
+        }
+    }
+
     public class CanvasScaler : UIBehaviour
     {
         public float matchWidthOrHeight;
