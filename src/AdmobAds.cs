@@ -84,8 +84,9 @@ public class AdmobAds : AdmobAdsI
     }
     public void loadAdMobInterstitial1()
     {
-        // Each call builds a fresh ad object, so handlers are attached to the new one and the old
-        // one is dropped.
+        // Each call destroys the old ad object and builds a fresh one, so handlers are attached to
+        // the new one only.
+        if (interstitial != null) interstitial.Destroy();
         interstitial = new GoogleMobileAds.Api.InterstitialAd(AdsIds.admobFullId);
         GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
         interstitial.LoadAd(request);
@@ -94,6 +95,7 @@ public class AdmobAds : AdmobAdsI
     }
     public void loadAdMobInterstitial2()
     {
+        if (interstitial2 != null) interstitial2.Destroy();
         interstitial2 = new GoogleMobileAds.Api.InterstitialAd(AdsIds.admobFullId);
         GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
         interstitial2.LoadAd(request);
@@ -102,6 +104,7 @@ public class AdmobAds : AdmobAdsI
     }
     public void loadAdMobInterstitial0()
     {
+        if (interstitial0 != null) interstitial0.Destroy();
         interstitial0 = new GoogleMobileAds.Api.InterstitialAd(AdsIds.admobFullId);
         GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
         interstitial0.LoadAd(request);

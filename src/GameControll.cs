@@ -488,6 +488,9 @@ public class GameControll
         {
             return;
         }
+        // Set first, so a GameOver reached again from inside this one (a lap counted by the rank
+        // update below) returns at once.
+        over = true;
         start = false;
 
         //之前的记录
@@ -528,9 +531,6 @@ public class GameControll
         }
 
         PanelBase<OverView>.Instance.StartCoroutine(ShowOverPanel(oa));
-        // Set last, so the early return above only blocks a second call once the whole sequence
-        // has run.
-        over = true;
     }
 
     /// <summary>

@@ -173,8 +173,10 @@ public class GoodMono : MonoBehaviour
 		}
 		Haved ();
 		// Rechecks every shop item, so the remove-ads item disappears once ads are removed.
-		for (int i = 0; i < PanelBase<ShopView>.Instance.gms.Count; i++) {
-			PanelBase<ShopView>.Instance.gms [i].Check ();
+		if (PanelBase<ShopView>.Instance) {
+			for (int i = 0; i < PanelBase<ShopView>.Instance.gms.Count; i++) {
+				PanelBase<ShopView>.Instance.gms [i].Check ();
+			}
 		}
 
 		SoundManager.Instance.PlayAudio ("reward");

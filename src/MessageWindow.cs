@@ -98,6 +98,8 @@ public class MessageWindow : MonoBehaviour
         gameObject.SetActive(true);
         tusi.gameObject.SetActive(false);
         tanchang.gameObject.SetActive(true);
+        // A running toast would hide the whole window, and this prompt with it, when it ends.
+        StopCoroutine("ShowTusi");
         // Clears the previous prompt's runtime listeners so only the new action fires. Then the
         // action runs before Hide.
         btnBuy.onClick.RemoveAllListeners();
@@ -135,8 +137,7 @@ public class MessageWindow : MonoBehaviour
         while (t < timeA)
         {
             t += TimeWJ.DeltaTime;
-            // The lerp starts from this object's scale, not tusi's.
-            tusi.transform.localScale = Vector3.Lerp(transform.localScale, Vector3.one, t / timeA);
+            tusi.transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, t / timeA);
             yield return 1f;
         }
         yield return new WaitForSeconds(wait);
@@ -171,6 +172,7 @@ public class MessageWindow : MonoBehaviour
         // Does not hide the prompt or the toast, so the reward page shows alongside whatever is
         // already up.
         gameObject.SetActive(true);
+        StopCoroutine("ShowTusi");
         Props.gameObject.SetActive(true);
         gift.sprite = sp;
         giftnum.text = str;

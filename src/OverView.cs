@@ -194,7 +194,7 @@ public class OverView : PanelBase<OverView> {
         // list and bottom bar are scheduled after it.
         float animationTime = oa.carsArgs.Length * 0.2f + 0.3f;
         UIAnimation.Instance.ShowOrHideGameObject(overLapInfoPos.gameObject, animationTime, true);
-        Vector3 startp = new Vector3(bottom.localPosition.x, bottom.localPosition.y - 300, bottom.localPosition.y);
+        Vector3 startp = new Vector3(bottom.localPosition.x, bottom.localPosition.y - 300, bottom.localPosition.z);
         Vector3 endp = bottom.localPosition;
         bottom.localPosition = startp;
         UIAnimation.Instance.TransfromPosition(bottom, startp, endp, 0.3f, animationTime +0.2f);
@@ -373,7 +373,7 @@ public class OverView : PanelBase<OverView> {
         UIAnimation.Instance.TransfromPosition(atrp, target3, res3, timed, t3);
         txtAllRecond.text = show.ToString();
 
-        Vector3 startp = new Vector3(bottom.localPosition.x, bottom.localPosition.y - 300, bottom.localPosition.y);
+        Vector3 startp = new Vector3(bottom.localPosition.x, bottom.localPosition.y - 300, bottom.localPosition.z);
         Vector3 endp = bottom.localPosition;
         bottom.localPosition = startp;
         UIAnimation.Instance.TransfromPosition(bottom, startp, endp, 0.3f, 1);

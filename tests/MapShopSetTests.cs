@@ -108,11 +108,12 @@ public class MapShopSetTests
         Assert.Equal((4999, 20), (PlayerManager.Instance.Coins, PlayerManager.Instance.Tickets));
         Assert.Equal("Garage", SceneManager.GetActiveScene().name);
 
-        PlayerManager.Instance.GetTickets(20);
         TestRun.Tap(Map + "btnGetCoins");
+        TestRun.Tap(Shop + "page0/good(Clone)/btnClick");
         int coins = PlayerManager.Instance.Coins;
         TestRun.Tap(Shop + "page0/good(Clone)/btnClick");
         Assert.Equal(coins, PlayerManager.Instance.Coins);
+        TestRun.Wait(3);
         TestRun.Tap("Canvas/MessageWindow/tanchang/btnBuy");
         Assert.True(TestRun.Active(Shop + "page1"));
         Assert.False(TestRun.Active(Shop + "page0"));

@@ -16,6 +16,9 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded && start == MobileAds.starts; }
 
+        // Releases the ad: it no longer reports loaded or raises its events.
+        public void Destroy() { loaded = false; OnAdOpening = null; OnAdClosed = null; }
+
         // Opens on the next frame and is closed by the viewer on the one after.
         public void Show()
         {
