@@ -13,20 +13,20 @@ public sealed class GC_LimitTime : GameControll
     {
         // Overrun past the time limit; for example, a limit of 60 and a finish of 70 give 10,
         // which earns two stars.
-        var remain = alltime - passTime;
+        var overrun = alltime - passTime;
 
         // Above 30 no branch runs, so star and StarNum keep their earlier values.
-        if (remain <= 0)
+        if (overrun <= 0)
         {
             star = 3;
             MapManager.Instance.currentMap.StarNum = 3;
         }
-        else if (remain <= 15)
+        else if (overrun <= 15)
         {
             star = 2;
             MapManager.Instance.currentMap.StarNum = 2;
         }
-        else if (remain <= 30)
+        else if (overrun <= 30)
         {
             star = 1;
             MapManager.Instance.currentMap.StarNum = 1;

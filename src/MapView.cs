@@ -554,8 +554,8 @@ public class MapView : PanelBase<MapView>
         }
         mapList = new List<GameObject>();
         // Each row is 98 units tall, so 10 rows make the content 980 high.
-        float v = 98.0f;
-        levelContainer.sizeDelta = new Vector2(levelContainer.sizeDelta.x, v * maps.Count);
+        float rowHeight = 98.0f;
+        levelContainer.sizeDelta = new Vector2(levelContainer.sizeDelta.x, rowHeight * maps.Count);
         for (int i = 0; i < maps.Count; i++)
         {
             GameObject map = Instantiate(selectMap);

@@ -313,7 +313,7 @@ public class OverView : PanelBase<OverView> {
 
     /// <summary>
     /// Each nonzero award row slides in from one screen width to the right, 0.3 seconds after the
-    /// previous one. The counter a tracks how many rows were shown, and that count delays the total
+    /// previous one. The counter shownRows tracks how many rows were shown, and that count delays the total
     /// row: with all three rows, the total arrives at 0.9 s.
     /// </summary>
     void ShowGetPrize(bool showRunAgain)
@@ -323,7 +323,7 @@ public class OverView : PanelBase<OverView> {
         int show = overargs.fristPassAward + overargs.passAward + overargs.record;
 
         float timed = 0.3f;
-        int a = 0;
+        int shownRows = 0;
         
         if (overargs.fristPassAward != 0)
         {
@@ -334,7 +334,7 @@ public class OverView : PanelBase<OverView> {
             fpp.localPosition = target;
             SoundManager.Instance.PlayAudio("open");
             UIAnimation.Instance.TransfromPosition(fpp, target, res, timed, 0);
-            a++;
+            shownRows++;
         }
 
         if (overargs.passAward != 0)
@@ -345,15 +345,15 @@ public class OverView : PanelBase<OverView> {
             Vector3 res1 = ssp.localPosition;
             ssp.localPosition = target1;
             txtForStar.text = string.Format("For {0} Star", starNum);
-            float t1 = a * timed;
+            float t1 = shownRows * timed;
             SoundManager.Instance.PlayAudio("open", t1);
             UIAnimation.Instance.TransfromPosition(ssp, target1, res1, timed, t1);
-            a++;
+            shownRows++;
         }
 
         if (overargs.record != 0)
         {
-            float t2 = a * timed;
+            float t2 = shownRows * timed;
             txtRecondPrize.text = overargs.record.ToString();
             RectTransform srp = txtRecondPrize.transform.parent.GetComponent<RectTransform>();
             Vector3 target2 = new Vector3(srp.localPosition.x + Screen.width, srp.localPosition.y, 0);
@@ -361,10 +361,10 @@ public class OverView : PanelBase<OverView> {
             srp.localPosition = target2;
             SoundManager.Instance.PlayAudio("open", t2);
             UIAnimation.Instance.TransfromPosition(srp, target2, res2, timed, t2);
-            a++;
+            shownRows++;
         }
 
-        float t3 = a * timed;
+        float t3 = shownRows * timed;
         RectTransform atrp = txtAllRecond.transform.parent.GetComponent<RectTransform>();
         Vector3 target3 = new Vector3(atrp.localPosition.x + Screen.width, atrp.localPosition.y, 0);
         Vector3 res3 = atrp.localPosition;

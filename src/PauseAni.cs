@@ -6,7 +6,7 @@ public class PauseAni : MonoBehaviour {
     private Action action;
     public Image img;
     private float t=0;
-    private int num;
+    private int countdown;
     public Sprite[] daosu;
     private int fontsize = 50;
     public void Show( Action a)
@@ -16,9 +16,9 @@ public class PauseAni : MonoBehaviour {
         fontsize = 150;
         action = a;
         t = 0;
-        num = 3;
-        // daosu needs at least three sprites; index num-1 shows 3 as daosu[2].
-        img.sprite = daosu[num-1];
+        countdown = 3;
+        // daosu needs at least three sprites; index countdown-1 shows 3 as daosu[2].
+        img.sprite = daosu[countdown-1];
         this.gameObject.SetActive(true);
     }
 
@@ -31,9 +31,9 @@ public class PauseAni : MonoBehaviour {
         if (t >=1f)
         {
             transform.localScale =Vector3.one;
-            num--;
+            countdown--;
             t = 0f;
-            if (num == 0){
+            if (countdown == 0){
                 if (action != null)
                 {
 
@@ -47,7 +47,7 @@ public class PauseAni : MonoBehaviour {
             }
             else {
                 
-                img.sprite =daosu[num-1];
+                img.sprite =daosu[countdown-1];
                 SoundManager.Instance.PlayAudio("go1");
             }
         }

@@ -96,11 +96,11 @@ public class PlayerManager {
 		// Sums StarNum over every map in MapManager, so that list must be filled first. An empty
 		// list gives 0.
 		get{
-			int i = 0;
+			int total = 0;
 			for(int j = 0; j < MapManager.Instance.mapList.Count; j++){
-				i += MapManager.Instance.mapList [j].StarNum;
+				total += MapManager.Instance.mapList [j].StarNum;
 			}
-			return i;
+			return total;
 		}
 	}
 

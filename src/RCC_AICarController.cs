@@ -77,7 +77,7 @@ public class RCC_AICarController : MonoBehaviour
 
     public float alltime;
 
-    Vector3 v = new Vector3(0, 0, 1);
+    Vector3 localForward = new Vector3(0, 0, 1);
 
     void Start()
     {
@@ -86,7 +86,7 @@ public class RCC_AICarController : MonoBehaviour
         // The agent sits on a child object, and steering reads only its desiredVelocity. Update
         // pins it back to the car every frame.
         navigatorObject = new GameObject("Navigator");
-        navigatorObject.transform.parent = this.transform;
+        navigatorObject.transform.parent = transform;
         navigatorObject.transform.localPosition = Vector3.zero;
 
         navigator = navigatorObject.AddComponent<NavMeshAgent>();
@@ -341,26 +341,26 @@ public class RCC_AICarController : MonoBehaviour
     void FixedRaycasts()
     {
 
-        Vector3 fwd = transform.TransformDirection(v);
+        Vector3 fwd = transform.TransformDirection(localForward);
         Vector3 pos;
         pos.x = transform.localPosition.x;
         pos.y = carController.FrontLeftWheelCollider.transform.position.y;
         pos.z = transform.localPosition.z;
 
         RaycastHit hit;
-        bool wideLeftWarning = false;
         bool wideRightWarning = false;
-        bool tightLeftWarning = false;
+        bool wideLeftWarning = false;
         bool tightRightWarning = false;
-        bool sideLeftWarning = false;
+        bool tightLeftWarning = false;
         bool sideRightWarning = false;
+        bool sideLeftWarning = false;
 
-        float wideLeftSensorInput = 0f;
         float wideRightSensorInput = 0f;
-        float tightLeftSensorInput = 0f;
+        float wideLeftSensorInput = 0f;
         float tightRightSensorInput = 0f;
-        float sideLeftSensorInput = 0f;
+        float tightLeftSensorInput = 0f;
         float sideRightSensorInput = 0f;
+        float sideLeftSensorInput = 0f;
 
         // This ray is turned 25 degrees to the right. A hit gives a negative value that steers
         // away, stronger when closer: at half range it gives -0.25. Triggers and hits whose root
@@ -368,22 +368,7 @@ public class RCC_AICarController : MonoBehaviour
         if (Physics.Raycast(pos, Quaternion.AngleAxis(25, transform.up) * fwd, out hit, wideRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
         {
 
-            wideLeftSensorInput = Mathf.Lerp(-.5f, 0f, hit.distance / wideRayLength);
-            wideLeftWarning = true;
-
-        }
-        else
-        {
-
-            wideLeftSensorInput = 0f;
-            wideLeftWarning = false;
-
-        }
-
-        if (Physics.Raycast(pos, Quaternion.AngleAxis(-25, transform.up) * fwd, out hit, wideRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
-        {
-
-            wideRightSensorInput = Mathf.Lerp(.5f, 0f, hit.distance / wideRayLength);
+            wideRightSensorInput = Mathf.Lerp(-.5f, 0f, hit.distance / wideRayLength);
             wideRightWarning = true;
 
         }
@@ -395,26 +380,26 @@ public class RCC_AICarController : MonoBehaviour
 
         }
 
-        // The tight pair at 7 degrees weighs up to 1, twice as much as the wide pair.
-        if (Physics.Raycast(pos, Quaternion.AngleAxis(7, transform.up) * fwd, out hit, tightRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
+        if (Physics.Raycast(pos, Quaternion.AngleAxis(-25, transform.up) * fwd, out hit, wideRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
         {
 
-            tightLeftSensorInput = Mathf.Lerp(-1f, 0f, hit.distance / tightRayLength);
-            tightLeftWarning = true;
+            wideLeftSensorInput = Mathf.Lerp(.5f, 0f, hit.distance / wideRayLength);
+            wideLeftWarning = true;
 
         }
         else
         {
 
-            tightLeftSensorInput = 0f;
-            tightLeftWarning = false;
+            wideLeftSensorInput = 0f;
+            wideLeftWarning = false;
 
         }
 
-        if (Physics.Raycast(pos, Quaternion.AngleAxis(-7, transform.up) * fwd, out hit, tightRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
+        // The tight pair at 7 degrees weighs up to 1, twice as much as the wide pair.
+        if (Physics.Raycast(pos, Quaternion.AngleAxis(7, transform.up) * fwd, out hit, tightRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
         {
 
-            tightRightSensorInput = Mathf.Lerp(1f, 0f, hit.distance / tightRayLength);
+            tightRightSensorInput = Mathf.Lerp(-1f, 0f, hit.distance / tightRayLength);
             tightRightWarning = true;
 
         }
@@ -426,26 +411,26 @@ public class RCC_AICarController : MonoBehaviour
 
         }
 
-        // The side rays at 90 degrees reach only sideRayLength, which is 3 by default.
-        if (Physics.Raycast(pos, Quaternion.AngleAxis(90, transform.up) * fwd, out hit, sideRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
+        if (Physics.Raycast(pos, Quaternion.AngleAxis(-7, transform.up) * fwd, out hit, tightRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
         {
 
-            sideLeftSensorInput = Mathf.Lerp(-1f, 0f, hit.distance / sideRayLength);
-            sideLeftWarning = true;
+            tightLeftSensorInput = Mathf.Lerp(1f, 0f, hit.distance / tightRayLength);
+            tightLeftWarning = true;
 
         }
         else
         {
 
-            sideLeftSensorInput = 0f;
-            sideLeftWarning = false;
+            tightLeftSensorInput = 0f;
+            tightLeftWarning = false;
 
         }
 
-        if (Physics.Raycast(pos, Quaternion.AngleAxis(-90, transform.up) * fwd, out hit, sideRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
+        // The side rays at 90 degrees reach only sideRayLength, which is 3 by default.
+        if (Physics.Raycast(pos, Quaternion.AngleAxis(90, transform.up) * fwd, out hit, sideRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
         {
 
-            sideRightSensorInput = Mathf.Lerp(1f, 0f, hit.distance / sideRayLength);
+            sideRightSensorInput = Mathf.Lerp(-1f, 0f, hit.distance / sideRayLength);
             sideRightWarning = true;
 
         }
@@ -456,7 +441,22 @@ public class RCC_AICarController : MonoBehaviour
             sideRightWarning = false;
 
         }
-        if (wideLeftWarning || wideRightWarning || tightLeftWarning || tightRightWarning || sideLeftWarning || sideRightWarning)
+
+        if (Physics.Raycast(pos, Quaternion.AngleAxis(-90, transform.up) * fwd, out hit, sideRayLength, obstacleLayers) && !hit.collider.isTrigger && hit.transform.root != transform)
+        {
+
+            sideLeftSensorInput = Mathf.Lerp(1f, 0f, hit.distance / sideRayLength);
+            sideLeftWarning = true;
+
+        }
+        else
+        {
+
+            sideLeftSensorInput = 0f;
+            sideLeftWarning = false;
+
+        }
+        if (wideRightWarning || wideLeftWarning || tightRightWarning || tightLeftWarning || sideRightWarning || sideLeftWarning)
         {
 
             raycasting = true;
@@ -474,8 +474,8 @@ public class RCC_AICarController : MonoBehaviour
 
             // The sum can pass ±1 and is clamped in Navigation. Equal hits on the left and right
             // cancel out.
-            rayInput = wideLeftSensorInput + tightRightSensorInput + tightLeftSensorInput + wideRightSensorInput + sideLeftSensorInput
-                + sideRightSensorInput;
+            rayInput = wideRightSensorInput + tightLeftSensorInput + tightRightSensorInput + wideLeftSensorInput + sideRightSensorInput
+                + sideLeftSensorInput;
 
         }
         else
