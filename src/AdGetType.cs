@@ -1,5 +1,5 @@
 /// <summary>
-/// What a rewarded video grants; OverView casts 0 and 1 to Coins and Nos.
+/// What a rewarded video grants.
 /// </summary>
 public enum AdGetType
 {

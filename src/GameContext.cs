@@ -166,11 +166,9 @@ public class GameDataGet
 
     public CarLevel GetCarInfoRate(int carid)
     {
-        CarLevel cl;
         List<CarInfoConfigSheet> CarInfos = GetCarInfos(carid);
         // rate must be the exact name of a CarLevel member, or Enum.Parse throws.
-        cl=(CarLevel)Enum.Parse(typeof(CarLevel),CarInfos[0].rate);
-        return cl;
+        return (CarLevel)Enum.Parse(typeof(CarLevel),CarInfos[0].rate);
     }
 
     public CarUpData GetCarInfoSpeed(int carid,int level)
@@ -435,7 +433,7 @@ public class GameContext:MonoBehaviour {
         gif.SetInterface(gif);
         ProDictionary = new Dictionary<string, GoodMono>();
         // GameDataGet must be built before SetProdducts, which reads GameDataGet.Instance, and
-        // after ProDictionary exists, which SetProdducts fills.
+        // SetProdducts must run after ProDictionary exists, which it fills.
         new GameDataGet();
         SetProdducts();
         new PlayerManager();

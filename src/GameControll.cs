@@ -316,7 +316,7 @@ public class GameControll
         for (int i = 0; i < MapManager.Instance.currentMap.aiCars.Length; i++)
         {
             var ai = GameObject.Instantiate(GameContext.gameContext.GetAICarByName(MapManager.Instance.currentMap.aiCars[i].carname)
-                ,aiSpawnPoint[i].position, aiSpawnPoint[i].rotation) as GameObject;
+                ,aiSpawnPoint[i].position, aiSpawnPoint[i].rotation);
             RCC_AICarController rcc = ai.GetComponent<RCC_AICarController>();
             // Each AI car follows a randomly chosen waypoint container, while the player always
             // uses points[0].
@@ -337,7 +337,7 @@ public class GameControll
         GamePlay.Instance.currentLevel.playerSpawnPoint = GamePlay.Instance.currentLevel.aiSpawnPoint[7];
 
         var player = GameObject.Instantiate(GameContext.gameContext.prefabs[CarManager.Instance.currentCar.ID].gameObject,
-        GamePlay.Instance.currentLevel.playerSpawnPoint.position, GamePlay.Instance.currentLevel.playerSpawnPoint.rotation) as GameObject;
+        GamePlay.Instance.currentLevel.playerSpawnPoint.position, GamePlay.Instance.currentLevel.playerSpawnPoint.rotation);
 
         playerCarControll = player.GetComponent<RCC_CarControllerV3>();
         playerAICarControll = player.GetComponent<RCC_AICarController>();
@@ -407,7 +407,7 @@ public class GameControll
         useFull = false;
         decliningrate = 0;
 
-        // The initial values saved here are what PlayerUseFull restores after each boost ends.
+        // PlayerUseFull restores the saved max speed, engine torque and max RPM after each boost ends.
         playerCarControll.initialBrakeTorque = CarManager.Instance.currentCar.CurrentBrake;
         playerCarControll.initialFuel = CarManager.Instance.currentCar.CurrentFuel;
         playerCarControll.initialEngineTorque = CarManager.Instance.currentCar.CurrentAcc;
@@ -835,8 +835,7 @@ public class GameControll
             }
         }
         //=============================================
-        OverArgs oa = new OverArgs(order, lapdates.ToArray(), star, MapManager.Instance.currentMap.Id, MapManager.Instance.currentMap.isexam, MapManager.Instance.Episodes[MapManager.Instance.GetCurrentMapInEpisode()].episode_name, playerAICarControll.rank);
-        return oa;
+        return new OverArgs(order, lapdates.ToArray(), star, MapManager.Instance.currentMap.Id, MapManager.Instance.currentMap.isexam, MapManager.Instance.Episodes[MapManager.Instance.GetCurrentMapInEpisode()].episode_name, playerAICarControll.rank);
     }
 
     IEnumerator ShowOverPanel(OverArgs oa)
@@ -971,7 +970,7 @@ public class GameControll
                     //只有当有氮气的时候
                     if(PlayerManager.Instance.Nos > 0)
                     {
-                        (PanelBase<GameInfoView>.Instance.imgNostime.fillAmount) = 1;
+                        PanelBase<GameInfoView>.Instance.imgNostime.fillAmount = 1;
                         PanelBase<GameInfoView>.Instance.FullAAni.StartShow(true);
                     }                    
                 }

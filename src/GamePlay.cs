@@ -74,7 +74,7 @@ public class GamePlay : MonoBehaviour
     public void CrateobjInGO(GameObject prefab)
     {
         Destroy(currentLevel.currentLAP);
-        GameObject go = Instantiate(prefab, currentLevel.Go.transform) as GameObject;
+        GameObject go = Instantiate(prefab, currentLevel.Go.transform);
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one * 3;
         go.transform.localEulerAngles = Vector3.zero;

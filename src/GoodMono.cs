@@ -166,7 +166,7 @@ public class GoodMono : MonoBehaviour
 		} else {
 			MessageWindow.Instance.ShowGiftOrAward (Img.sprite, goodinfo.des);
 		}
-		// Ownership is recorded before Haved so non-rebuyable items hide after purchase.
+		// Ownership is recorded, so a non-rebuyable item stays hidden when the shop is built again.
 		PlayerManager.Instance.SetGoodHave (goodinfo.id);
 		if (PanelBase<ShopView>.Instance && PanelBase<ShopView>.Instance.UIGameObject.activeSelf) {
 			PanelBase<ShopView>.Instance.UpdateTopTextWithAni (1f);

@@ -28,7 +28,7 @@ public class Level : MonoBehaviour {
 		aiSpawnPoint = new Transform[8];
 		Go = transform.FindChild ("START/Font_GO").gameObject;
 		// The GO prefab is parented under Font_GO at three times scale and kept as currentLAP.
-		GameObject preGo = Instantiate (GamePlay.Instance.prefabsGo, Go.transform) as GameObject;
+		GameObject preGo = Instantiate (GamePlay.Instance.prefabsGo, Go.transform);
 		preGo.transform.localPosition = Vector3.zero;
 		preGo.transform.localScale = Vector3.one * 3;
 		preGo.transform.localEulerAngles = Vector3.zero;

@@ -507,7 +507,6 @@ public class MapView : PanelBase<MapView>
     {
         yield return 1f;
         float distanceX = centre.transform.position.x - imgCurrentEpisode.transform.position.x;
-        float distanceY = centre.transform.position.y - imgCurrentEpisode.transform.position.y;
         Vector3 form = mapContainer.transform.position;
         Vector3 to = mapContainer.transform.position + new Vector3(distanceX, 0, 0);
         float timer = 0f;
@@ -567,7 +566,7 @@ public class MapView : PanelBase<MapView>
             mapSelect.Init(m.Id, m.Locked, m.played, m.level_name, mapSprites[m.sceneId], m.scene_name, m.StarNum, Help.FormatSeconds(m.BestTime), MapClick);
             mapList.Add(map);
         }
-        // currentMapIndexIn indexes the rows built above, so it must be less than maps.Count - 1.
+        // currentMapIndexIn indexes the rows built above, so it must be less than maps.Count.
         imgCurrentMap.transform.parent = mapList[MapManager.Instance.Episodes[Episodeid].currentMapIndexIn].transform;
         imgCurrentMap.transform.localPosition = Vector3.zero;
         txtEpisodeName.text = MapManager.Instance.Episodes[Episodeid].episode_name;

@@ -77,7 +77,7 @@ public class MessageWindow : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        // The toast starts at scale zero so its first show grows from nothing.
+        // The toast starts at scale zero, so it stays unseen until a show grows it.
         Instance = this;
         gameObject.SetActive(false);
         tusi.transform.localScale = Vector3.zero;
@@ -132,7 +132,6 @@ public class MessageWindow : MonoBehaviour
     IEnumerator ShowTusi()
     {
         // With the defaults: grow for 0.3 s, hold 2 s, shrink for 0.3 s, then hide the window.
-        float time = Time.time;
         float t = 0;
         while (t < timeA)
         {

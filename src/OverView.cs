@@ -148,7 +148,7 @@ public class OverView : PanelBase<OverView> {
             star.gameObject.SetActive(false);
         }
 
-        // Ranks 1 to 3 map to ranksprites 0 to 2. Rank 0 or below would index -1.
+        // Ranks 1 to 3 map to ranksprites 0 to 2. Rank 0 or below would index out of range.
         if(oa.rank<=3)
         {
             imgRank.sprite = ranksprites[oa.rank - 1];
@@ -190,8 +190,8 @@ public class OverView : PanelBase<OverView> {
             }
         }
 
-        // This is the time at which the last row finishes: with 5 cars, 5*0.2+0.3 = 1.3 s. The lap
-        // list and bottom bar are scheduled after it.
+        // This is 0.2 s after the last row lands: with 5 cars that row lands at 1.1 s and this gives
+        // 5*0.2+0.3 = 1.3 s. The lap list and bottom bar are scheduled after it.
         float animationTime = oa.carsArgs.Length * 0.2f + 0.3f;
         UIAnimation.Instance.ShowOrHideGameObject(overLapInfoPos.gameObject, animationTime, true);
         Vector3 startp = new Vector3(bottom.localPosition.x, bottom.localPosition.y - 300, bottom.localPosition.z);
@@ -314,7 +314,7 @@ public class OverView : PanelBase<OverView> {
     /// <summary>
     /// Each nonzero award row slides in from one screen width to the right, 0.3 seconds after the
     /// previous one. The counter shownRows tracks how many rows were shown, and that count delays the total
-    /// row: with all three rows, the total arrives at 0.9 s.
+    /// row: with all three rows, the total starts at 0.9 s and lands at 1.2 s.
     /// </summary>
     void ShowGetPrize(bool showRunAgain)
     {
@@ -379,7 +379,7 @@ public class OverView : PanelBase<OverView> {
         UIAnimation.Instance.TransfromPosition(bottom, startp, endp, 0.3f, 1);
         SoundManager.Instance.PlayAudio("open", 1.3f);
         // The rating prompt is shown at most once for each trigger, because the flag is set right
-        // away. Otherwise the reward panel appears once the total has landed, 1.2 seconds later.
+        // away. Otherwise the reward panel appears 1.2 seconds after the total row starts.
         if (MapManager.Instance.OneMapThreeStar() == 3 && !PlayerManager.Instance.Frist_three_star)
         {
             GameObject obj = Instantiate(Rate, imgSettlement.transform);
@@ -418,7 +418,7 @@ public class OverView : PanelBase<OverView> {
     {
         btnGetFreeCoins.gameObject.SetActive(true);
         // Random.Range(0, 2) returns 0 or 1, so the two ad types come up with equal odds.
-        GameMgr.gt = (AdGetType)(UnityEngine.Random.Range(0, 2) == 1 ? 0 : 1);
+        GameMgr.gt = UnityEngine.Random.Range(0, 2) == 1 ? AdGetType.Coins : AdGetType.Nos;
         btnGetFreeCoins.transform.FindChild("txt").GetComponent<Text>().text = GameMgr.gt == AdGetType.Coins ? "FREE COINS" : "FREE NOS";
 
     }

@@ -36,7 +36,7 @@ public class PoolManager : MonoBehaviour
 
     GameObject Create(GameObject prefab)
     {
-        GameObject go = Instantiate(prefab, transform) as GameObject;
+        GameObject go = Instantiate(prefab, transform);
         go.name = prefab.name;
         go.SetActive(false);
         return go;

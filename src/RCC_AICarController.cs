@@ -557,7 +557,7 @@ public class RCC_AICarController : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
-        //	Sets target speed in brake zone.
+        //	Handles NOS pickups; otherwise sets target speed in brake zone.
         if (col.CompareTag("NOS1"))
         {
             // Deactivated first, so a second contact with the same pickup does nothing.

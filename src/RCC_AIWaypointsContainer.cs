@@ -10,7 +10,7 @@ public class RCC_AIWaypointsContainer : MonoBehaviour
     /// </summary>
     public Transform target;
     /// <summary>
-    /// Route order; after the last waypoint, index 0 comes next.
+    /// Route order; forward, index 0 comes after the last waypoint; backward, the last comes after index 0.
     /// </summary>
     public List<Transform> waypoints = new List<Transform>();
 

@@ -72,7 +72,7 @@ public class Sign : MonoBehaviour
     }
     void OnBtnCloseClick()
     {
-        // Stops the countdown loop so it does not keep running while the panel is closed.
+        // Stops the polling loop so it does not keep running while the panel is closed.
         StopCoroutine("UpdateTime");
 
         CarsView.Instance.UpdateCoins();
@@ -154,8 +154,6 @@ public class Sign : MonoBehaviour
     /// </summary>
     IEnumerator UpdateTime()
     {
-        string zz = "00";
-        string m = ":";
         while (true)
         {
             TimeSpan ts = DateTime.Now - lastSign;
