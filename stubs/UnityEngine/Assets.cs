@@ -31,7 +31,6 @@ namespace UnityEngine
         }
 
         public void Stop() => playing = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1) => played = clip;
     }
 
     public class Texture : Object { }
@@ -55,6 +54,4 @@ namespace UnityEngine
         Material mat;
         public Material material { get => mat ?? (mat = new Material()); set => mat = value; }
     }
-
-    public class MeshRenderer : Renderer { }
 }

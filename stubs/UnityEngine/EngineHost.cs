@@ -24,7 +24,6 @@ namespace UnityEngine
             Engine.objects.Clear();
             Engine.behaviours.Clear();
             Engine.coroutines.Clear();
-            Engine.invokes.Clear();
             Engine.doomed.Clear();
             Time.t = Time.rt = 0;
             Time.frameCount = 0;
@@ -111,7 +110,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<(MonoBehaviour owner, string method, double time)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static readonly List<(Object obj, double time)> doomed = new List<(Object, double)>();
         static readonly Dictionary<(Type, string), MethodInfo> hooks = new Dictionary<(Type, string), MethodInfo>();
         const double Eps = 1e-5;
@@ -132,12 +130,6 @@ namespace UnityEngine
                 Starts();
             }
             Each(b => b.update);
-            foreach (var i in invokes.ToArray())
-                if (i.time <= Time.t + Eps && invokes.Remove(i) && !i.owner.destroyed)
-                {
-                    MethodInfo m = FindMethod(i.owner.GetType(), i.method, null);
-                    if (m != null) Run(() => m.Invoke(i.owner, null));
-                }
             Resume(false);
             Each(b => b.lateUpdate);
             Resume(true);
@@ -345,7 +337,6 @@ namespace UnityEngine
             obj.destroyed = true;
             objects.RemoveAll(g => g.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
-            invokes.RemoveAll(i => i.owner.destroyed);
             StopCoroutines(co => co.owner.destroyed);
         }
 
@@ -356,7 +347,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = b, method = method, root = e };
+            var c = new Coroutine { owner = b, method = method };
             c.stack.Push(e);
             coroutines.Add(c);
             Step(c);
@@ -496,8 +487,6 @@ namespace UnityEngine
                         if (call.Target is Object target && map.TryGetValue(target, out object part))
                             ev.AddListener((Events.UnityAction)Delegate.CreateDelegate(typeof(Events.UnityAction), part, call.Method));
                     return ev;
-                case Events.UnityEventBase e:
-                    return Activator.CreateInstance(e.GetType());
                 case Array a when a.Rank == 1:
                     Array na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) na.SetValue(Remap(a.GetValue(i), map), i);

@@ -62,14 +62,14 @@ namespace UnityEngine
             {
                 if ((layerMask & 1 << g.layer) == 0) continue;
                 foreach (Component c in g.comps)
-                    if (c is BoxCollider b && b.enabled && g.activeInHierarchy && Cross(b.bounds, ray, out float d) && d <= maxDistance
+                    if (c is BoxCollider b && b.enabled && g.activeInHierarchy && RayHitsBox(b.bounds, ray, out float d) && d <= maxDistance
                         && (hitInfo.collider is null || d < hitInfo.distance))
                         hitInfo = new RaycastHit { collider = b, distance = d, point = ray.origin + ray.direction * d };
             }
             return !(hitInfo.collider is null);
         }
 
-        static bool Cross(Bounds b, Ray r, out float dist)
+        static bool RayHitsBox(Bounds b, Ray r, out float dist)
         {
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
             dist = 0;

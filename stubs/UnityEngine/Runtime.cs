@@ -16,8 +16,6 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
         public static float time => (float)t;
         public static float deltaTime => EngineHost.FrameTime * timeScale;
-        public static float unscaledDeltaTime => EngineHost.FrameTime;
-        public static float fixedDeltaTime => EngineHost.FrameTime * timeScale;
         public static float realtimeSinceStartup => (float)rt;
     }
 
@@ -151,7 +149,6 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => active;
         public static void LoadScene(string sceneName) => pending = new Scene { name = sceneName, buildIndex = int.TryParse(sceneName, out int i) ? i : -1 };
-        public static void LoadScene(int sceneBuildIndex) => pending = new Scene { name = sceneBuildIndex.ToString(), buildIndex = sceneBuildIndex };
 
         internal static void Loaded()
         {

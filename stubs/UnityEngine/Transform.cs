@@ -16,8 +16,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Transform parent { get => parentT; set => SetParent(value); }
-        public int childCount => kids.Count;
-        public Transform GetChild(int index) => kids[index];
         public IEnumerator GetEnumerator() => kids.ToList().GetEnumerator();
 
         public Transform root
@@ -103,10 +101,6 @@ namespace UnityEngine
             else rotation = q * rotation;
         }
 
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp) => rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
-
         public Transform Find(string path)
         {
             Transform t = this;
@@ -135,11 +129,5 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-
-        public Vector2 anchoredPosition
-        {
-            get => localPosition;
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-        }
     }
 }

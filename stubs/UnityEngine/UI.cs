@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems): plain, only what the game's scripts call.
+// Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems): plain, only what the game's scripts and the example call.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -9,13 +9,10 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    public abstract class UnityEventBase { }
-
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         internal readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.RemoveAll(c => c == call);
         public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke()
@@ -24,18 +21,6 @@ namespace UnityEngine.Events
         }
     }
 
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.RemoveAll(c => c == call);
-        public void RemoveAllListeners() => calls.Clear();
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (UnityAction<T0> c in calls.ToArray()) c(arg0);
-        }
-    }
 }
 
 namespace UnityEngine.EventSystems
@@ -58,11 +43,7 @@ namespace UnityEngine.EventSystems
 
     public class UIBehaviour : MonoBehaviour { }
 
-    public class EventSystem : UIBehaviour
-    {
-        public static EventSystem current;
-        public bool IsPointerOverGameObject() => false;
-    }
+    public class EventSystem : UIBehaviour { }
 }
 
 namespace UnityEngine
