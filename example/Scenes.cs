@@ -351,12 +351,12 @@ public static class Scenes
         return go;
     }
 
-    static T[] Many<T>(GameObject parent, string name, int count, bool inParent = false) where T : Component
+    static T[] Many<T>(GameObject parent, string name, int count, bool onChildImage = false) where T : Component
     {
         return Enumerable.Range(0, count).Select(i =>
         {
             GameObject go = Child(parent, name + i);
-            if (inParent)
+            if (onChildImage)
             {
                 go = Child(go, "Image");
             }
@@ -381,8 +381,9 @@ public static class Scenes
 
     /// <summary>
     /// Sets each unset public reference of the component to a blank object under its UI object:
-    /// GameObjects, components (the game's own, but for the scene's singletons, are wired in
-    /// turn), sprites; unset arrays become empty.
+    /// GameObjects, components (each MonoBehaviour made is wired in turn, up to three levels deep;
+    /// a type with a static Instance, a scene singleton, is left unset), sprites; unset arrays
+    /// become empty.
     /// </summary>
     public static void Wire(Component component, int depth = 0)
     {

@@ -43,7 +43,7 @@ public class MapShopSetTests
         TestRun.Wait(1);
         Assert.Same(MapManager.Instance.mapList[0], MapManager.Instance.currentMap);
         Assert.Equal("0", SceneManager.GetActiveScene().name);
-        Assert.DoesNotContain("Exception:", TestRun.Output.ToString());
+        TestRun.NoException();
     }
 
     [Fact]

@@ -214,8 +214,7 @@ public class ResultsAdsTests
     public void LossShowsFailBannerAndOffersRunAgainAndContinueWithoutPrize()
     {
         TestRun.Start();
-        MapManager.Instance.currentMap = MapManager.Instance.mapList[0];
-        PanelBase<MapView>.Instance.Load.SetActive(true);
+        TestRun.Load(0);
         Drive(false, 0.6f);
         OverView over = PanelBase<OverView>.Instance;
         Assert.Same(over.successorfail[1], over.settleAni.img.sprite);
@@ -312,8 +311,7 @@ public class ResultsAdsTests
         PlayerManager.Instance.RemoveAds = true;
         Assert.True(EngineHost.Tap("Canvas/MenuView/UIGameObject/btnExit"));
         Assert.True(TestRun.Active("Canvas/ShareView/UIGameObject"));
-        MapManager.Instance.currentMap = MapManager.Instance.mapList[0];
-        PanelBase<MapView>.Instance.Load.SetActive(true);
+        TestRun.Load(0);
         Drive(true);
         TestRun.Wait(2);
         Assert.True(TestRun.Active(Over + "imgSettlement"));
