@@ -313,8 +313,8 @@ public class OverView : PanelBase<OverView> {
 
     /// <summary>
     /// Each nonzero award row slides in from one screen width to the right, 0.3 seconds after the
-    /// previous one. The counter shownRows tracks how many rows were shown, and that count delays the total
-    /// row: with all three rows, the total starts at 0.9 s and lands at 1.2 s.
+    /// previous one. The counter shownRows tracks how many rows were shown, and that count delays
+    /// the total row: with all three rows, the total starts at 0.9 s and lands at 1.2 s.
     /// </summary>
     void ShowGetPrize(bool showRunAgain)
     {
